@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public partial class EventCollection : MonoBehaviour
+{
+    void Start()
+    {
+        Cursor.visible = false;
+
+        _anim = GetComponent<Animator>();
+    }
+
+    public void StopCharacter()
+    {
+        _characterMove.enabled = false;
+    }
+
+    public void ClearRoom()
+    {
+        _wifeAnim.SetBool("Scooping", true);
+        _anim.Play("ClearRoom");
+
+        _characterMove.gameObject.transform.DetachChildren();
+        Destroy(_characterMove.gameObject);
+    }
+
+    public void NewPatient()
+    {
+        GameObject newGameObject = Instantiate(_patients[Random.Range(0, _patients.Length)]);
+        newGameObject.GetComponent<FollowTarget>().SetTarget(transform);
+        _characterMove = newGameObject.GetComponent<FollowTarget>();
+
+        _wifeAnim.SetBool("Scooping", false);
+
+        _anim.Play("MoveIn");
+    }
+}

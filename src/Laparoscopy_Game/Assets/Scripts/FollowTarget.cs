@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public partial class FollowTarget : MonoBehaviour
+{
+    void Start()
+    {
+        _offset = transform.position - _target.position;
+        _rb = GetComponent<Rigidbody2D>();
+    }
+
+    void FixedUpdate()
+    {
+        if(_rb != null)
+        {
+            _rb.MovePosition(_target.position + _offset);
+        }
+        else
+        {
+            transform.position = _target.position + _offset;
+        }
+
+    }
+
+    public void SetTarget(Transform transform)
+    {
+        _target = transform;
+    }
+}

@@ -1,0 +1,95 @@
+using UnityEngine;
+using FMODUnity;
+
+public partial class HitCharge : MonoBehaviour
+{
+    void Start()
+    {
+        _eventInstance = RuntimeManager.CreateInstance(_audioClip);
+        _anim = GetComponent<Animator>();
+    }
+
+    void Update()
+    {
+        RaycastHit2D[] hit = Physics2D.RaycastAll(_hitArea.position, -_hitArea.up, _hitSize);
+
+        // Visual debug information.
+        for (int i = 0; i < hit.Length; i++)
+        {
+            SpriteHandler _debug = hit[i].transform.gameObject.GetComponentInChildren<SpriteHandler>();
+            if(_debug != null)
+                _debug.Visualize();
+        }
+
+        float val0 = Input.GetAxis("Horizontal2");
+        float val1 = Input.GetAxis("Vertical2");
+
+        // Right joystick charge.
+        if (val0 > 0.5f || val0 < -0.5f || val1 > 0.5f || val1 < -0.5f)
+        {
+            _isCharging = true;
+            _force = Mathf.Sin(Time.time * _chargeSpeed) * _maxForce;
+            if (_force > 0)
+                _force = -_force;
+            _force += _maxForce;
+
+            _hitArea.gameObject.SetActive(true);
+        }
+        else
+        {
+            _hitArea.gameObject.SetActive(false);
+            _isCharging = false;
+        }
+
+        _anim.SetBool("IsCharging", _isCharging);
+        _anim.SetFloat("Force", _force / _maxForce);
+
+        // Actual slap.
+        if (Input.GetButtonDown("Fire1") && _isCharging == true)
+        {
+            RaycastHit2D[] hitArray = Physics2D.RaycastAll(_hitArea.position, -_hitArea.up, _hitSize);
+
+            _anim.SetBool("Slap", true);
+            _eventInstance.start();
+
+            GetComponent<Movement>().MoveTo(transform.position + (-_hitArea.up * _hitSize * 2));
+
+            // Send force to surrounding limbs.
+            for (int i = 0; i < hitArray.Length; i++)
+            {
+                LimbController _limb = hitArray[i].transform.gameObject.GetComponent<LimbController>();
+                if (_limb != null)
+                {
+                    _limb.HitLimb(_force);
+
+                    if (_force > 0)
+                        _limb.ApplyForce(-_hitArea.up * _force);
+
+                    if (_limb.limbState == 0)
+                        _force -= _limb.forceToDestroy;
+                    else
+                        _force -= _limb.forceToBreak;
+                }
+                else
+                if (hitArray[i].transform.gameObject.CompareTag("Sign"))
+                {
+                    SignHandler _sign = hitArray[i].transform.gameObject.GetComponent<SignHandler>();
+                    if(_sign != null)
+                    {
+                        if (_force > 0)
+                            _sign.BreakSign(-_hitArea.up * _force);
+                    }
+                    else
+                    if(_sign == null)
+                    {
+                        if (_force > 0)
+                            hitArray[i].transform.gameObject.GetComponent<StartButton>().BreakSign(-_hitArea.up * _force);
+                    }
+                    
+                }
+            }
+
+            _isCharging = false;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public partial class LimbRandomizer : MonoBehaviour
+{
+    private float _chanceBroken = 0.3f;
+
+    void Start()
+    {
+        _limb = GetComponent<LimbController>();
+
+        if (Random.value < _chanceBroken * (RepHandler.Reputition + 1) && _limb.copyLimb == false)
+        {
+            _limb.limbState = 1;
+            GetComponentInChildren<SpriteHandler>().SetState(true);
+        }
+    }
+
+    void Update()
+    {
+        
+    }
+}

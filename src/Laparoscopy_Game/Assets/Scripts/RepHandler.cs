@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public partial class RepHandler : MonoBehaviour
+{
+	public static float Reputition = 0.5f;
+
+	private void Start()
+	{
+        _slider = GetComponent<Slider>();
+	}
+
+    private void FixedUpdate()
+    {
+        Reputition = Mathf.Clamp(Reputition, _slider.minValue, _slider.maxValue);
+        _slider.value = Reputition;
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public partial class StartButton : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+
+    public void BreakSign(Vector3 force)
+    {
+
+            _rb1.bodyType = RigidbodyType2D.Dynamic;
+            _rb2.bodyType = RigidbodyType2D.Dynamic;
+
+            _rb1.AddForce(-transform.right * (force.magnitude * 3 + 100) + force / 2);
+            _rb2.AddForce(transform.right * (force.magnitude * 3 + 100) + force / 2);
+
+        
+        Invoke("Change", 1.5f);
+    }
+
+    void Change()
+    {
+        _scene.ChangeScene("GameScene");
+    }
+    
+}

@@ -2,6 +2,8 @@ using UnityEngine;
 
 public partial class ButtonController : MonoBehaviour
 {
+    public int _menuNumber;
+
     private void Start()
     {
         _menuNumber = 1; // Default position.

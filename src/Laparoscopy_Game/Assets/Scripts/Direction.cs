@@ -6,6 +6,10 @@ public partial class Direction : MonoBehaviour
 
 
 {
+    public float _joystickTolerance, _offset;
+    private float _joyDirectionHor, _joyDirectionVer, _angle;
+    private Vector2 _direction;
+
     private void Start()
     {
     }

@@ -2,6 +2,11 @@ using UnityEngine;
 
 public partial class EventCollection : MonoBehaviour
 {
+    public FollowTarget _characterMove;
+    public Animator _wifeAnim;
+    public GameObject[] _patients;
+    private Animator _anim;
+
     void Start()
     {
         Cursor.visible = false;

@@ -2,6 +2,10 @@ using UnityEngine;
 
 public partial class FollowTarget : MonoBehaviour
 {
+    private Vector3 _offset;
+    private Rigidbody2D _rb;
+    private Transform _target;
+
     void Start()
     {
         _offset = transform.position - _target.position;

@@ -3,6 +3,14 @@ using FMODUnity;
 
 public partial class HitCharge : MonoBehaviour
 {
+    public string _audioClip;
+    public Transform _hitArea;
+    public float _hitSize, _chargeSpeed, _maxForce;
+    private FMOD.Studio.EventInstance _eventInstance;
+    private Animator _anim;
+    private bool _isCharging;
+    private float _force;
+
     void Start()
     {
         _eventInstance = RuntimeManager.CreateInstance(_audioClip);

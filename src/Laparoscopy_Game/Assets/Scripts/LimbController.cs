@@ -3,6 +3,14 @@ using FMODUnity;
 [System.Serializable]
 public partial class LimbController : MonoBehaviour
 {
+    public int limbState;
+    public bool copyLimb;
+    public LimbController limbToCopy;
+    public string _audioClip;
+    private FMOD.Studio.EventInstance _eventInstance;
+    private SpriteHandler _sprite;
+    private Rigidbody2D _rb;
+    private HingeJoint2D _joint;
 
     public float forceToDestroy = 120;
     public float forceToBreak = 80;

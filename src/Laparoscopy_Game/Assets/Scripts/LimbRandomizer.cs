@@ -2,6 +2,8 @@ using UnityEngine;
 
 public partial class LimbRandomizer : MonoBehaviour
 {
+    private LimbController _limb;
+
     private float _chanceBroken = 0.3f;
 
     void Start()

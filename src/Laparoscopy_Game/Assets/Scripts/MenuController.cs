@@ -2,6 +2,8 @@ using UnityEngine;
 
 public partial class MenuController : MonoBehaviour
 {
+    public GameObject _menuScreen, _instructions, _buttons, _hand;
+
     void Update()
     {
         // Escape shows the menu.

@@ -2,6 +2,12 @@ using UnityEngine;
 
 public partial class Movement : MonoBehaviour
 {
+    public float _handSpeed;
+    private Animator _anim;
+    private Rigidbody2D _rb;
+    private float _horizontal, _vertical;
+    private Vector2 _movement;
+
     private void Start()
     {
         _anim = GetComponent<Animator>();

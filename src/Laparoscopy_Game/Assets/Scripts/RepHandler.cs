@@ -3,6 +3,8 @@ using UnityEngine.UI;
 
 public partial class RepHandler : MonoBehaviour
 {
+	private Slider _slider;
+
 	public static float Reputition = 0.5f;
 
 	private void Start()

@@ -3,6 +3,12 @@ using UnityEngine.SceneManagement;
 
 public partial class SignHandler : MonoBehaviour
 {
+    public Rigidbody2D _rbSign1, _rbSign2;
+    public EventCollection _event;
+    public GameObject _part1, _part2;
+    private Animator _anim;
+    private float _prevTime;
+
     public float _resetTime = 12;
     private bool _broken = true;
 

@@ -3,6 +3,11 @@ using UnityEngine;
 
 public partial class SpriteHandler : MonoBehaviour
 {
+    public Sprite _broken;
+    private SpriteRenderer _renderer;
+    private Sprite _fixed;
+    private bool borked, _vis;
+
     private void Awake()
     {
         _renderer = GetComponent<SpriteRenderer>();

@@ -1,6 +1,8 @@
 using UnityEngine;
 
 public partial class StartButton : MonoBehaviour {
+	public Rigidbody2D _rb1, _rb2;
+	public SceneController _scene;
 
 	// Use this for initialization
 	void Start () {

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 public partial class menuManager : MonoBehaviour {
+	public SceneController _scene;
 
 
 	void Update () {

@@ -2,6 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public partial class selectedIfController : MonoBehaviour {
+	public Button _emptyButton;
+	private Button _button;
 	
 	
 	void Start () {

@@ -2,6 +2,9 @@ using UnityEngine;
 
 public partial class slapTester : MonoBehaviour
 {
+    public Vector2 StartingPoint, EndPoint;
+    public float force;
+    public KeyCode _slapKey;
 
 
     void Start()

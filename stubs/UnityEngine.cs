@@ -110,7 +110,7 @@ public class Transform : Component
 
 public record struct Vector2(float x, float y)
 {
-    public Vector2 normalized => this * (1 / ((Vector3)this).magnitude);
+    public Vector3 normalized => (Vector3)this / ((Vector3)this).magnitude;
     public static Vector2 operator -(Vector2 a, Vector2 b) => new(a.x - b.x, a.y - b.y);
     public static Vector2 operator *(Vector2 a, float d) => new(a.x * d, a.y * d);
 }

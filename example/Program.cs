@@ -10,7 +10,7 @@ public static class Program
 {
     public static readonly Sprite Broken = new();
     public static GameObject Hand;
-    // Prefabs: made before any scene loads, so no scene holds them.
+    // Prefabs, made before any scene loads: no scene holds them.
     static readonly GameObject[] _patients = { Patient("PatientA"), Patient("PatientB") };
     static readonly GameObject _signLeft = Half("SignLeft", null, -0.5f).gameObject, _signRight = Half("SignRight", null, 0.5f).gameObject;
 

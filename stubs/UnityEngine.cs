@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine, which does not run here: the members the scripts call, and the host's Engine.
+// Stand-in for the Unity engine, which does not run here: what the scripts call, and the host's Engine.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -187,7 +187,7 @@ public class Rigidbody2D : Component
     public float gravityScale;
     public RigidbodyType2D bodyType;
     public void MovePosition(Vector2 position) => transform.position = position;
-    public void AddForce(Vector2 force) => velocity = (Vector3)velocity + (Vector3)force * Engine.Step;
+    public void AddForce(Vector2 force) => velocity = (Vector3)velocity + force * Engine.Step;
 }
 
 public class HingeJoint2D : Behaviour { }

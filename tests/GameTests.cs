@@ -67,7 +67,7 @@ public class GameTests
         Limb("Leg").limbState = 1;
         Slap();
         Assert.Equal(new[] { "event:/Slap", "event:/Break" }, EventInstance.Started);
-        Assert.Equal(-6, Hand.position.y, 3);
+        Assert.Equal(-6, Hand.position.y);
         Assert.Equal((2, 0), (Limb("Arm").limbState, Limb("Leg").limbState));
     }
 
@@ -86,7 +86,7 @@ public class GameTests
         leg.HitLimb(50);
         foot.HitLimb(120);
         Run();
-        Assert.Equal((0, 2), (leg.limbState, foot.limbState));
+        Assert.Equal((0, 2, true), (leg.limbState, foot.limbState, foot.GetComponentInChildren<ParticleSystem>().isPlaying));
         Assert.Equal(0.14f, RepHandler.Reputition, 4);
         foot.ApplyForce(new Vector2(0, -150));
         Run(30);
@@ -139,8 +139,8 @@ public class GameTests
         Assert.Equal(1, patient.position.x);
         events.ClearRoom();
         Run(105);
-        var copying = Program.All<LimbController>().Last(limb => limb.copyLimb);
-        Assert.Same(events._characterMove.transform, copying.limbToCopy.transform.parent);
+        var model = Program.All<LimbController>().Last(limb => limb.copyLimb).limbToCopy;
+        Assert.Same(events._characterMove.transform, model.transform.parent);
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// The start: plays the Unity player's part, building each scene as the game loads it (README.md).
+// The start: plays the Unity player's part, building each scene as the game loads it.
 using System;
 using System.Linq;
 using FMOD.Studio;

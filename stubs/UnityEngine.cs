@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine, which does not run here: what the scripts call, and the host's Engine.
+// Stand-in for the Unity engine: what the scripts call, and the host's Engine.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -179,7 +179,7 @@ public class Animator : Behaviour
     }
 }
 
-public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+public enum RigidbodyType2D { Dynamic, Static }
 
 public class Rigidbody2D : Component
 {

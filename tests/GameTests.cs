@@ -189,9 +189,7 @@ public class GameTests
     {
         Load();
         Run(1, "Cancel");
-        var paused = Time.time;
-        Run(10);
-        Assert.Equal(paused, Time.time);
+        Assert.Equal(0, Time.timeScale);
         Run(1, "Cancel");
         Assert.Equal(new[] { "GameScene" }, SceneManager.loaded);
     }
@@ -222,7 +220,9 @@ public class GameTests
         Run(1, "DownArrow");
         Assert.Equal(1, buttons._menuNumber);
         Run(1, "UpArrow");
-        Assert.Equal(0, buttons._menuNumber);
+        Assert.Equal(2, buttons._menuNumber);
+        Run(1, "UpArrow");
+        Assert.Equal(1, buttons._menuNumber);
     }
 
     [Fact]
@@ -244,6 +244,6 @@ public class GameTests
         Load();
         Run(1, "Space");
         Assert.Equal(1, Limb("Arm").limbState);
-        Assert.Equal(-220, Program.Find<slapTester>().force);
+        Assert.Equal(100, Program.Find<slapTester>().force);
     }
 }

@@ -26,9 +26,9 @@ public partial class ButtonController : MonoBehaviour
         {
             _menuNumber--;
         }
-        if (Input.GetKeyDown(KeyCode.UpArrow) && _menuNumber == 1)
+        if (Input.GetKeyDown(KeyCode.UpArrow) && _menuNumber == 0)
         {
-            _menuNumber = 3;
+            _menuNumber = 2;
         }
     }
 }

@@ -19,6 +19,7 @@ public partial class slapTester : MonoBehaviour
 
         if (Input.GetKeyDown(_slapKey))
         {
+            float force = this.force;
             Vector2 direction = EndPoint - StartingPoint;
             RaycastHit2D[] hit = Physics2D.RaycastAll(StartingPoint, direction);
 

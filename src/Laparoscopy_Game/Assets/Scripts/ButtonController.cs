@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class ButtonController : MonoBehaviour
+public class ButtonController : MonoBehaviour
 {
     public int _menuNumber;
 

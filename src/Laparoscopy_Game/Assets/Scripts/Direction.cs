@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class Direction : MonoBehaviour
+public class Direction : MonoBehaviour
 
 
 

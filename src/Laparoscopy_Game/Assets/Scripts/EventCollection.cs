@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class EventCollection : MonoBehaviour
+public class EventCollection : MonoBehaviour
 {
     public FollowTarget _characterMove;
     public Animator _wifeAnim;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class FollowTarget : MonoBehaviour
+public class FollowTarget : MonoBehaviour
 {
     private Vector3 _offset;
     private Rigidbody2D _rb;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using FMODUnity;
 
-public partial class HitCharge : MonoBehaviour
+public class HitCharge : MonoBehaviour
 {
     public string _audioClip;
     public Transform _hitArea;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using FMODUnity;
 [System.Serializable]
-public partial class LimbController : MonoBehaviour
+public class LimbController : MonoBehaviour
 {
     public int limbState;
     public bool copyLimb;

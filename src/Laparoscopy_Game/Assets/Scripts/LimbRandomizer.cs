@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class LimbRandomizer : MonoBehaviour
+public class LimbRandomizer : MonoBehaviour
 {
     private LimbController _limb;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class MenuController : MonoBehaviour
+public class MenuController : MonoBehaviour
 {
     public GameObject _menuScreen, _instructions, _buttons, _hand;
 

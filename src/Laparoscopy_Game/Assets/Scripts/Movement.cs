@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class Movement : MonoBehaviour
+public class Movement : MonoBehaviour
 {
     public float _handSpeed;
     private Animator _anim;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public partial class RepHandler : MonoBehaviour
+public class RepHandler : MonoBehaviour
 {
 	private Slider _slider;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public partial class SignHandler : MonoBehaviour
+public class SignHandler : MonoBehaviour
 {
     public Rigidbody2D _rbSign1, _rbSign2;
     public EventCollection _event;

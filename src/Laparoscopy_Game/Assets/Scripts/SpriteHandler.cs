@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-public partial class SpriteHandler : MonoBehaviour
+public class SpriteHandler : MonoBehaviour
 {
     public Sprite _broken;
     private SpriteRenderer _renderer;

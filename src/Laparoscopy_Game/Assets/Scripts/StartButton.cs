@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class StartButton : MonoBehaviour {
+public class StartButton : MonoBehaviour {
 	public Rigidbody2D _rb1, _rb2;
 	public SceneController _scene;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class menuManager : MonoBehaviour {
+public class menuManager : MonoBehaviour {
 	public SceneController _scene;
 
 

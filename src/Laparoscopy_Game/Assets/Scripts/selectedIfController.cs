@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public partial class selectedIfController : MonoBehaviour {
+public class selectedIfController : MonoBehaviour {
 	public Button _emptyButton;
 	private Button _button;
 	

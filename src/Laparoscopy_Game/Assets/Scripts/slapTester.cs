@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class slapTester : MonoBehaviour
+public class slapTester : MonoBehaviour
 {
     public Vector2 StartingPoint, EndPoint;
     public float force;

@@ -38,7 +38,7 @@ public static class Program
             var sign = Find<SignHandler>()?._rbSign1 ?? Find<StartButton>()?._rb1;
             Console.WriteLine($"t={Time.time:0.00} scenes={string.Join(",", SceneManager.loaded)} hand=({hand.position.x:0.0},{hand.position.y:0.0}) "
                 + $"{hand.eulerAngles.z:0} {string.Join(" ", Hand.GetComponent<Animator>().parameters.Select(p => $"{p.Key}={p.Value:0.00}"))} "
-                + $"limbs={string.Join(",", All<LimbController>().Select(l => $"{l.name}:{l.limbState}"))} rep={RepHandler.Reputition:0.00} "
+                + $"limbs={string.Join(",", All<LimbController>().Select(l => $"{l.name}:{l.limbState}"))} rep={RepHandler.Reputation:0.00} "
                 + $"sign={sign?.bodyType} sounds={string.Join(",", EventInstance.Started)} "
                 + $"menu={menu?._menuScreen.activeSelf} instructions={menu?._instructions.activeSelf} menuNumber={Find<ButtonController>()?._menuNumber} handActive={Hand.activeSelf} "
                 + $"cursor={Cursor.visible} selected={Button.selected?.name} timeScale={Time.timeScale}");

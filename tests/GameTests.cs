@@ -14,7 +14,7 @@ public class GameTests
         Input.axes.Clear();
         Time.timeScale = 1;
         Application.quit = false;
-        RepHandler.Reputition = -1;
+        RepHandler.Reputation = -1;
         EventInstance.Started.Clear();
         Program.Load(scene);
     }
@@ -75,19 +75,19 @@ public class GameTests
     public void HitLimbBreaksMendsAndTearsOffIntoTheBin()
     {
         Load();
-        RepHandler.Reputition = 1;
+        RepHandler.Reputation = 1;
         var leg = Limb("Leg");
         var foot = Limb("Foot");
         leg.HitLimb(90);
         foot.HitLimb(90);
         Run();
         Assert.Equal(1, foot.limbState);
-        Assert.Equal(0.22f, RepHandler.Reputition, 4);
+        Assert.Equal(0.22f, RepHandler.Reputation, 4);
         leg.HitLimb(50);
         foot.HitLimb(120);
         Run();
         Assert.Equal((0, 2, true), (leg.limbState, foot.limbState, foot.GetComponentInChildren<ParticleSystem>().isPlaying));
-        Assert.Equal(0.14f, RepHandler.Reputition, 4);
+        Assert.Equal(0.14f, RepHandler.Reputation, 4);
         foot.ApplyForce(new Vector2(0, -150));
         Run(30);
         Assert.DoesNotContain(foot.gameObject, Engine.All);
@@ -97,7 +97,7 @@ public class GameTests
     public void LimbsStartBrokenByChance()
     {
         Load();
-        RepHandler.Reputition = 3;
+        RepHandler.Reputation = 3;
         Program.Load("GameScene");
         Assert.All(Program.All<LimbController>(), limb => Assert.Equal(1, limb.limbState));
     }
@@ -106,7 +106,7 @@ public class GameTests
     public void ReputationIsClampedOnTheBar()
     {
         Load();
-        RepHandler.Reputition = 1.5f;
+        RepHandler.Reputation = 1.5f;
         Run();
         Assert.Equal(1, Program.Find<Slider>().value);
     }

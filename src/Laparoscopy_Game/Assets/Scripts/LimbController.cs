@@ -47,7 +47,7 @@ public class LimbController : MonoBehaviour
             _joint.enabled = false;
             GetComponentInChildren<ParticleSystem>().Play();
             
-            RepHandler.Reputition -= 0.15f;
+            RepHandler.Reputation -= 0.15f;
             _eventInstance.start();
         }
         else
@@ -56,7 +56,7 @@ public class LimbController : MonoBehaviour
             limbState = 1;
             _sprite.SetState(true);
 
-            RepHandler.Reputition -= 0.75f;
+            RepHandler.Reputation -= 0.75f;
             _eventInstance.start();
 
         }
@@ -66,10 +66,10 @@ public class LimbController : MonoBehaviour
             limbState = 0;
             _sprite.SetState(false);
 
-            RepHandler.Reputition += 0.1f;
+            RepHandler.Reputation += 0.1f;
         }
 
-        RepHandler.Reputition -= 0.015f;
+        RepHandler.Reputation -= 0.015f;
     }
 
     public void ApplyForce(Vector2 force)

@@ -10,7 +10,7 @@ public class LimbRandomizer : MonoBehaviour
     {
         _limb = GetComponent<LimbController>();
 
-        if (Random.value < _chanceBroken * (RepHandler.Reputition + 1) && _limb.copyLimb == false)
+        if (Random.value < _chanceBroken * (RepHandler.Reputation + 1) && _limb.copyLimb == false)
         {
             _limb.limbState = 1;
             GetComponentInChildren<SpriteHandler>().SetState(true);

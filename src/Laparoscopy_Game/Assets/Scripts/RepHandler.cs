@@ -5,7 +5,7 @@ public class RepHandler : MonoBehaviour
 {
 	private Slider _slider;
 
-	public static float Reputition = 0.5f;
+	public static float Reputation = 0.5f;
 
 	private void Start()
 	{
@@ -14,7 +14,7 @@ public class RepHandler : MonoBehaviour
 
     private void FixedUpdate()
     {
-        Reputition = Mathf.Clamp(Reputition, _slider.minValue, _slider.maxValue);
-        _slider.value = Reputition;
+        Reputation = Mathf.Clamp(Reputation, _slider.minValue, _slider.maxValue);
+        _slider.value = Reputation;
     }
 }

@@ -18,9 +18,7 @@ public class SceneController : ScriptableObject {
     }
     public bool isHere(string scene)
     {
-        Scene temp = SceneManager.GetSceneByName(scene);
-        bool isLoaded = temp.isLoaded;
-        return isLoaded;
+        return SceneManager.GetSceneByName(scene).isLoaded;
     }
     public void SetTimeScale(float scale)
     {

@@ -28,9 +28,6 @@ public class slapTester : MonoBehaviour
                 LimbController _limb = hit[i].transform.gameObject.GetComponent<LimbController>();
                 if (_limb != null)
                 {
-                    float angle = Mathf.Atan2(direction.x, direction.y) * 180 / Mathf.PI;
-                    Vector3 euler = _limb.transform.eulerAngles;
-
                     _limb.HitLimb(force);
 
                     if (force > 0)

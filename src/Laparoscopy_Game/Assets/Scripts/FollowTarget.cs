@@ -25,8 +25,8 @@ public class FollowTarget : MonoBehaviour
 
     }
 
-    public void SetTarget(Transform transform)
+    public void SetTarget(Transform target)
     {
-        _target = transform;
+        _target = target;
     }
 }

@@ -29,11 +29,11 @@ public class HitCharge : MonoBehaviour
                 _debug.Visualize();
         }
 
-        float val0 = Input.GetAxis("Horizontal2");
-        float val1 = Input.GetAxis("Vertical2");
+        float horizontal = Input.GetAxis("Horizontal2");
+        float vertical = Input.GetAxis("Vertical2");
 
         // Right joystick charge.
-        if (val0 > 0.5f || val0 < -0.5f || val1 > 0.5f || val1 < -0.5f)
+        if (horizontal > 0.5f || horizontal < -0.5f || vertical > 0.5f || vertical < -0.5f)
         {
             _isCharging = true;
             _force = Mathf.Sin(Time.time * _chargeSpeed) * _maxForce;

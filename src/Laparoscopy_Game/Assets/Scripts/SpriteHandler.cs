@@ -6,7 +6,7 @@ public class SpriteHandler : MonoBehaviour
     public Sprite _broken;
     private SpriteRenderer _renderer;
     private Sprite _fixed;
-    private bool borked, _vis;
+    private bool _isBroken, _vis;
 
     private void Awake()
     {
@@ -18,7 +18,7 @@ public class SpriteHandler : MonoBehaviour
     {
         if (_vis)
         {
-            if (borked)
+            if (_isBroken)
                 _renderer.color = new Color(1, 0.35f, 0.35f);
             else           
                 _renderer.color = new Color(0.35f, 1, 0.35f);
@@ -33,7 +33,7 @@ public class SpriteHandler : MonoBehaviour
 
     public void SetState(bool broken)
     {
-        borked = broken;
+        _isBroken = broken;
         if (broken)
             _renderer.sprite = _broken;
         else
